@@ -96,8 +96,9 @@ public class RadGridView : TableLayoutPanel
                     Cells.Add(cell);
                     cell.ElementTree = this;
                     cell.OnTunnelEvent(cell, new() { RoutedEvent = RadElement.ParentChangedEvent });
-                    cell.SetContent(property.GetValue(item));
-                    Controls.Add((Control)cell.Children.OfType<RadComboBoxElement>().FirstOrDefault()?.TextBoxItem ?? new Label { Text = $"{property.GetValue(item)}", AutoSize = true });
+                    var content = property.GetValue(item);
+                    cell.SetContent(content);
+                    Controls.Add((Control)cell.Children.OfType<RadComboBoxElement>().FirstOrDefault()?.TextBoxItem ?? new Label { Text = $"{content}", AutoSize = true });
                 }
             }
         }
