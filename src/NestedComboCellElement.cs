@@ -113,7 +113,9 @@ namespace GridAndRepeater
 
         protected override void OnPropertyChanged(RadPropertyChangedEventArgs e)
         {
-            // Only acts when this element loses focus; gaining focus and other property changes
+            base.OnPropertyChanged(e);
+
+            // Then only acts when this element loses focus; gaining focus and other property changes
             // return early.
             if (e.Property != IsFocusedProperty || (bool)e.NewValue)
             {

@@ -22,7 +22,7 @@ public class RadElement : Component
     public RadGridView ElementTree; // the grid, whose Control is itself
     public Padding Padding, Margin;
     public System.Drawing.ContentAlignment Alignment;
-    public bool StretchVertically; // kept, not drawn
+    public bool StretchVertically;
     public void EnsureChildElements() { if (!created) { created = true; CreateChildElements(); } }
     protected virtual void CreateChildElements() { }
     public virtual void OnTunnelEvent(RadElement sender, RoutedEventArgs args) { }
@@ -76,7 +76,7 @@ public class RadGridView : TableLayoutPanel
     public event EventHandler<CurrentCellChangedEventArgs> CurrentCellChanged;
     public Control Control => this;
 
-    // The stand-in has no editors, so there is no edit to end.
+    // No editors, so no edit to end.
     public void EndEdit() { }
 
     public IEnumerable DataSource
