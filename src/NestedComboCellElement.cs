@@ -26,10 +26,9 @@ namespace GridAndRepeater
         {
             this.EnsureChildElements();
 
-            var dataBoundItem = this.RowInfo.DataBoundItem;
             // The combo's items depend on both the row's bound item and the cell value, so they
             // are rebuilt whenever the content is set.
-            this.combo.DataSource = this.dataSourceProvider.GetBindingSource(dataBoundItem, value);
+            this.combo.DataSource = this.dataSourceProvider.GetBindingSource(this.RowInfo.DataBoundItem, value);
             this.combo.DisplayMember = "OrderID";
             this.combo.ValueMember = "OrderID";
         }
