@@ -42,7 +42,7 @@ namespace GridAndRepeater
             this.combo.StretchVertically = false;
             this.combo.Margin = new Padding(5);
 
-            this.combo.TextBoxElement.TextBoxItem.GotFocus += (object e, EventArgs l) =>
+            this.combo.TextBoxElement.TextBoxItem.GotFocus += (object sender, EventArgs e) =>
             {
                 // Only a focus that comes from the user clicking into the combo should end any
                 // edit and move the current row and cell here.
